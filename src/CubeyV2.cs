@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class CubeyV2 : MonoBehaviour {
+
+    public Transform front;
+    public Transform back;
+    public Transform left;
+    public Transform right;
+    public Transform up;
+    public Transform down;
+
+    private void Update() {
+        // Needs a Camera.main. Unlike CubeyDude, there is no PreRenderCamera check here.
+        var toCamera = transform.position - Camera.main.transform.position;
+
+        // Unassigned faces get Infinity so they can never be the minimum. If all are unassigned,
+        // front matches and target is null.
+        var forwardDot = front != null ? Vector3.Dot(transform.forward, toCamera.normalized) : Mathf.Infinity;
+        var backDot = back != null ? Vector3.Dot(transform.forward * -1f, toCamera.normalized) : Mathf.Infinity;
+        var rightDot = right != null ? Vector3.Dot(transform.right, toCamera.normalized) : Mathf.Infinity;
+        var leftDot = left != null ? Vector3.Dot(transform.right * -1f, toCamera.normalized) : Mathf.Infinity;
+        var topDot = up != null ? Vector3.Dot(transform.up, toCamera.normalized) : Mathf.Infinity;
+        var bottomDot = down != null ? Vector3.Dot(transform.up * -1f, toCamera.normalized) : Mathf.Infinity;
+
+        var minDot = Mathf.Min(forwardDot, backDot, rightDot, leftDot, topDot, bottomDot);
+
+        Transform target = null;
+        if (minDot == forwardDot) {
+            target = front;
+        } else if (minDot == leftDot) {
+            target = left;
+        } else if (minDot == backDot) {
+            target = back;
+        } else if (minDot == rightDot) {
+            target = right;
+        } else if (minDot == topDot) {
+            target = up;
+        } else if (minDot == bottomDot) {
+            target = down;
+        }
+
+        // Every face except the chosen one is hidden. With a null target all faces stay hidden.
+        foreach(var allSides in new[] {this.front, this.back, this.left, this.right, this.up, this.down}) {
+            if (allSides != null && (allSides != target)) {
+                allSides.gameObject.SetActive(false);
+            }
+        }
+
+        if (target) {
+            target.gameObject.SetActive(true);
+        }
+
+    }
+
+}
