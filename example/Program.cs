@@ -38,7 +38,7 @@ for (int frame = 1; (line = Console.ReadLine()) != null; frame++)
 	if (world.player.labelGroup.alpha == 1) seen.Add($"label \"{world.player.labelText.text}\"");
 	acting = world.player.handAnimator.calls.Aggregate(acting, (was, call) => call.StartsWith("Interacting=") ? call.EndsWith("True") : was);
 	if (acting) seen.Add($"progress \"{world.player.progressText.text}\"");
-	seen.Add("bar " + string.Join(" ", world.player.foodBar.foodImages.Select(slot => Shown(slot.previousImage) + ">" + Shown(slot.nextImage))));
+	seen.Add("bar " + world.foodBarShows);
 	foreach (Animator animator in Engine.Active<Animator>().Where(a => a.calls.Any()))
 	{
 		seen.Add(animator.gameObject.name + " " + string.Join(",", animator.calls));
@@ -54,8 +54,7 @@ for (int frame = 1; (line = Console.ReadLine()) != null; frame++)
 	foreach (CubeyDude dude in Engine.Active<CubeyDude>())
 	{
 		Vector3 velocity = dude.GetComponent<Rigidbody>().velocity;
-		seen.Add($"{dude.spriteRenderer.sprite?.name}{(dude.spriteTransform.localScale.x < 0 ? " mirrored" : "")}"
-			+ (velocity.magnitude > 0 ? " thrown " + Format(velocity) : ""));
+		seen.Add(World.Shows(dude) + (velocity.magnitude > 0 ? " thrown " + Format(velocity) : ""));
 	}
 	seen.Add(string.Join(" ", world.cubeFaces.Where(face => face.gameObject.activeSelf).Select(face => face.gameObject.name)));
 	foreach (Faceyroo facing in Engine.Active<Faceyroo>())
@@ -67,7 +66,5 @@ for (int frame = 1; (line = Console.ReadLine()) != null; frame++)
 	known = Engine.objects.Count;
 	Console.WriteLine(string.Join(" | ", seen));
 }
-
-static string Shown(UnityEngine.UI.Image image) => image.enabled ? image.sprite.name : "_";
 
 static string Format(Vector3 v) => FormattableString.Invariant($"({v.x:0.#}, {v.y:0.#}, {v.z:0.#})");

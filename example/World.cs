@@ -102,6 +102,16 @@ public class World
 		this.sunflower.gameObject.AddComponent<KeepUpright>();
 	}
 
+	/// <summary>
+	/// Each food bar slot as the sprite it leaves, then the sprite it shows; _ where it shows none.
+	/// </summary>
+	public string foodBarShows => string.Join(" ", this.player.foodBar.foodImages.Select(slot => Shown(slot.previousImage) + ">" + Shown(slot.nextImage)));
+
+	public static string Shows(CubeyDude dude) =>
+		dude.spriteRenderer.sprite?.name + (dude.spriteTransform.localScale.x < 0 ? " mirrored" : "");
+
+	static string Shown(Image image) => image.enabled ? image.sprite.name : "_";
+
 	public Transform[] cubeFaces => new[] { this.cube.front, this.cube.back, this.cube.left, this.cube.right, this.cube.up, this.cube.down };
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,13 +37,6 @@ public class JobTests
 		eye.transform.position = position;
 		return eye;
 	}
-
-	static string Shown(Image image) => image.enabled ? image.sprite.name : "_";
-
-	string Bar() => string.Join(" ", this.world.player.foodBar.foodImages.Select(s => Shown(s.previousImage) + ">" + Shown(s.nextImage)));
-
-	static string Sprite(CubeyDude dude) =>
-		dude.spriteRenderer.sprite.name + (dude.spriteTransform.localScale.x < 0 ? " mirrored" : "");
 
 	static void Near(Vector3 expected, Vector3 actual)
 	{
@@ -89,7 +81,7 @@ public class JobTests
 		Click();
 		Assert.Equal("Eat", this.world.player.handAnimator.calls.Single());
 		Assert.Equal(new[] { this.world.apple }, this.world.player.stomachContents);
-		Assert.Equal("_>Apple front _>_ _>_ _>_", this.Bar());
+		Assert.Equal("_>Apple front _>_ _>_ _>_", this.world.foodBarShows);
 		Assert.Contains(this.world.player.audioSource.played.Single(), this.world.player.eatSounds);
 		Frames(3);
 		Near(this.world.player.bellyPosition.position, this.world.apple.transform.position);
@@ -108,7 +100,7 @@ public class JobTests
 			this.world.player.Eat(meal);
 		}
 		Assert.Equal(new[] { this.world.pear, this.world.mysteryMeal, this.world.cake, this.world.pear }, this.world.player.stomachContents);
-		Assert.Equal("Mystery>Pear front Cake front>Mystery Pear front>Cake front Apple front>Pear front", this.Bar());
+		Assert.Equal("Mystery>Pear front Cake front>Mystery Pear front>Cake front Apple front>Pear front", this.world.foodBarShows);
 		Near(this.world.player.bellyPosition.position, this.world.apple.transform.position);
 		Near(new Vector3(0, 0.5f, 0.866f), this.world.apple.GetComponent<Rigidbody>().velocity);
 	}
@@ -122,7 +114,7 @@ public class JobTests
 		Input.keysDown.Add("q");
 		Frames(1);
 		Assert.Empty(this.world.player.stomachContents);
-		Assert.Equal("Apple front>_ _>_ _>_ _>_", this.Bar());
+		Assert.Equal("Apple front>_ _>_ _>_ _>_", this.world.foodBarShows);
 		Assert.True(this.world.apple.gameObject.activeSelf);
 		Near(this.world.player.bellyPosition.position, this.world.apple.transform.position);
 		Near(new Vector3(0, 3.5355f, 3.5355f), this.world.apple.GetComponent<Rigidbody>().velocity);
@@ -217,13 +209,13 @@ public class JobTests
 	{
 		FoodBar bar = this.world.player.foodBar;
 		Frames(1);
-		Assert.Equal("_>_ _>_ _>_ _>_", this.Bar());
+		Assert.Equal("_>_ _>_ _>_ _>_", this.world.foodBarShows);
 		Assert.Equal(new[] { "AtButt=True" }, bar.foodImages[3].animator.calls);
 		bar.PushConsumable(this.world.apple);
 		bar.PushConsumable(this.world.pear);
-		Assert.Equal("Apple front>Pear front _>Apple front _>_ _>_", this.Bar());
+		Assert.Equal("Apple front>Pear front _>Apple front _>_ _>_", this.world.foodBarShows);
 		bar.PushConsumableLeft();
-		Assert.Equal("Pear front>Apple front Apple front>_ _>_ _>_", this.Bar());
+		Assert.Equal("Pear front>Apple front Apple front>_ _>_ _>_", this.world.foodBarShows);
 		Assert.All(bar.foodImages, slot => Assert.Equal(new[] { "PushRight", "PushRight", "PushLeft" }, slot.animator.calls.TakeLast(3)));
 	}
 
@@ -236,12 +228,12 @@ public class JobTests
 		{
 			eye.transform.position = view;
 			Frames(1);
-			return Sprite(this.world.apple.cubeyDude);
+			return World.Shows(this.world.apple.cubeyDude);
 		}));
 		Assert.Equal("Apple front", this.world.apple.sprite.name);
 		eye.transform.position = new Vector3(1.414f, 0.6f, -3.414f);
 		Frames(1);
-		Assert.Equal("Mystery mirrored", Sprite(this.world.mysteryMeal.cubeyDude));
+		Assert.Equal("Mystery mirrored", World.Shows(this.world.mysteryMeal.cubeyDude));
 	}
 
 	[Fact]
@@ -249,18 +241,18 @@ public class JobTests
 	{
 		Camera eye = this.Eye(new Vector3(2, 3, 0));
 		Frames(1);
-		Assert.Equal("Cake top", Sprite(this.world.cake.cubeyDude));
+		Assert.Equal("Cake top", World.Shows(this.world.cake.cubeyDude));
 		eye.transform.position = new Vector3(2, -2, 0);
 		Frames(1);
-		Assert.Equal("Cake bottom", Sprite(this.world.cake.cubeyDude));
+		Assert.Equal("Cake bottom", World.Shows(this.world.cake.cubeyDude));
 		eye.transform.position = new Vector3(-0.046f, 2.794f, 0);
 		Frames(1);
-		Assert.Equal("Cake front", Sprite(this.world.cake.cubeyDude));
+		Assert.Equal("Cake front", World.Shows(this.world.cake.cubeyDude));
 		eye.transform.position = new Vector3(0, 0.6f, 4);
 		Frames(1);
 		eye.transform.position = new Vector3(0, 3, 1.9f);
 		Frames(1);
-		Assert.Equal("Apple front", Sprite(this.world.apple.cubeyDude));
+		Assert.Equal("Apple front", World.Shows(this.world.apple.cubeyDude));
 	}
 
 	[Fact]
@@ -281,10 +273,10 @@ public class JobTests
 		this.world.camera.enabled = true;
 		Application.isPlaying = false;
 		Frames(1);
-		Assert.Equal("Apple back", Sprite(this.world.apple.cubeyDude));
+		Assert.Equal("Apple back", World.Shows(this.world.apple.cubeyDude));
 		eye.gameObject.name = "PreRenderCamera";
 		Frames(1);
-		Assert.Equal("Apple front", Sprite(this.world.apple.cubeyDude));
+		Assert.Equal("Apple front", World.Shows(this.world.apple.cubeyDude));
 	}
 
 	[Fact]
