@@ -13,7 +13,6 @@ public class World
 	public readonly Consumable apple, pear, cake, mysteryMeal;
 	public readonly UnityEventInteractable statueSwitch, radio;
 	public readonly RandomAudioSource tunes;
-	public readonly ThingGiver toyBox;
 	public readonly Faceyroo statue, sunflower;
 	public readonly CubeyV2 cube;
 
@@ -79,10 +78,10 @@ public class World
 		speaker.interactable = this.radio;
 		speaker.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
 
-		this.toyBox = Thing<ThingGiver>("Toy box", 270);
+		ThingGiver toyBox = Thing<ThingGiver>("Toy box", 270);
 		Holdable toy = Add<Holdable>("Toy", new Vector3(-2, 0, 0));
 		toy.name = "Toy";
-		this.toyBox.giveThingAction = new ThingGiver.GiveThingAction
+		toyBox.giveThingAction = new ThingGiver.GiveThingAction
 		{
 			name = "Rummaging", animation = Action.Animation.Touch, timer = 0.5f, thing = toy,
 		};
@@ -115,12 +114,12 @@ public class World
 	public Transform[] cubeFaces => new[] { this.cube.front, this.cube.back, this.cube.left, this.cube.right, this.cube.up, this.cube.down };
 
 	/// <summary>
-	/// A point at eye height, the given yaw away from the player's start.
+	/// A point at eye height, two units from the player's start at the given yaw.
 	/// </summary>
-	public static Vector3 Around(float yaw, float distance = 2)
+	static Vector3 Around(float yaw)
 	{
 		double radians = yaw * System.Math.PI / 180;
-		return new Vector3((float)System.Math.Sin(radians) * distance, 0.6f, (float)System.Math.Cos(radians) * distance);
+		return new Vector3((float)System.Math.Sin(radians) * 2, 0.6f, (float)System.Math.Cos(radians) * 2);
 	}
 
 	static T Add<T>(string name, Vector3 position) where T : Component, new()

@@ -58,12 +58,12 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float nearest = maxDistance;
+			float[] origin = Parts(ray.origin), direction = Parts(ray.direction);
 			foreach (BoxCollider box in Engine.Active<BoxCollider>())
 			{
 				Vector3 scale = box.transform.localScale;
 				float[] center = Parts(box.transform.position + Scaled(box.center, scale));
 				float[] half = Parts(Scaled(box.size, scale) * 0.5f);
-				float[] origin = Parts(ray.origin), direction = Parts(ray.direction);
 				float enter = 0, exit = nearest;
 				for (int i = 0; i < 3; i++)
 				{

@@ -31,6 +31,8 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
 			Input.axes.Clear();
+			Input.keysDown.Clear();
+			Input.buttonsDown.Clear();
 			Application.isPlaying = true;
 		}
 
