@@ -145,6 +145,9 @@ public class Interacter : MonoBehaviour
 		{
 			// Spew item that is falling off the front of the belly
 			Consumable barf = this.stomachContents[0];
+			// A meal still flying to the belly is the newest, so its flight stops and it stays out.
+			this.StopAllCoroutines();
+			this.canEat = true;
 			// Takes the newest item, which matches the front slot that the food bar shifts left.
 			this.stomachContents.RemoveAt(0);
 			this.foodBar.PushConsumableLeft();
@@ -177,7 +180,12 @@ public class Interacter : MonoBehaviour
 	
 	public void PerformAction(Action action, Interactable target)
 	{
-		
+		// A plain Interactable or Holdable has no action, so clicking it does nothing.
+		if (action == null)
+		{
+			return;
+		}
+
 		switch (action.animation)
 		{
 			case Action.Animation.Eat:

@@ -121,6 +121,12 @@ public class JobTests
 		Assert.Equal(new[] { "Eat", "Barf" }, this.world.player.handAnimator.calls);
 		Assert.Equal(1, this.world.player.barfParticles.plays);
 		Assert.Contains(this.world.player.audioSource.played.Last(), this.world.player.barfSounds);
+		this.Face(45);
+		Frames(1);
+		Click();
+		Click(1);
+		Frames(4);
+		Assert.True(this.world.pear.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -159,13 +165,19 @@ public class JobTests
 	}
 
 	[Fact]
-	public void AZeroTimerActsAtOnceThroughAForwardingCollider()
+	public void AZeroTimerActsAtOnceThroughAForwardingColliderAndNoActionDoesNothing()
 	{
 		this.Face(315);
 		Frames(1);
 		Click();
 		Assert.Equal(new[] { "Animation=2", "Touch", "Interacting=False" }, this.world.player.handAnimator.calls);
 		Assert.Single(this.world.radio.GetComponent<AudioSource>().played);
+		Holdable toy = new GameObject("Toy").AddComponent<Holdable>();
+		toy.gameObject.AddComponent<BoxCollider>();
+		toy.transform.position = new Vector3(-0.7f, 0.6f, 0.7f);
+		Input.keysDown.Add("q");
+		Click();
+		Assert.Equal(new[] { "Animation=2", "Touch", "Interacting=False", "Barf" }, this.world.player.handAnimator.calls);
 	}
 
 	[Fact]

@@ -57,7 +57,7 @@ namespace UnityEngine
 				foreach (var waited in waiting)
 				{
 					bool goesOn = false;
-					Run(() => goesOn = waited.owner.gameObject.activeSelf && waited.routine.MoveNext());
+					Run(() => goesOn = routines.Contains(waited) && waited.owner.gameObject.activeSelf && waited.routine.MoveNext());
 					if (!goesOn)
 					{
 						routines.Remove(waited);

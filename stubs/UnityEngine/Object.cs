@@ -88,6 +88,8 @@ namespace UnityEngine
 				Engine.routines.Add((this, routine));
 			}
 		}
+
+		public void StopAllCoroutines() => Engine.routines.RemoveAll(waiting => waiting.owner == this);
 	}
 
 	/// <summary>
