@@ -15,7 +15,7 @@ public class ThingGiver : Interactable
 		public override void Perform(ActionContext context)
 		{
 			// The copy spawns at the prefab's own position, and the context is not used.
-			Holdable newHoldable = GameObject.Instantiate(this.thing);
+			GameObject.Instantiate(this.thing);
 		}
 	}
 }
