@@ -38,9 +38,9 @@ public class CubeyDude : MonoBehaviour {
     private void UpdateSprite() {
         var toCamera = new Vector3();
 
-        var cameraAll = Application.isPlaying ? Camera.main : Camera.current;
-        if (cameraAll != null && cameraAll.gameObject.name != "PreRenderCamera") {
-            toCamera = transform.position - cameraAll.transform.position;
+        var activeCamera = Application.isPlaying ? Camera.main : Camera.current;
+        if (activeCamera != null && activeCamera.gameObject.name != "PreRenderCamera") {
+            toCamera = transform.position - activeCamera.transform.position;
 
             // toCamera runs from camera to object, so the face pointing at the camera has the
             // smallest dot, near -1.
@@ -91,7 +91,7 @@ public class CubeyDude : MonoBehaviour {
            
             switch (angleBehavior) {
                 case AngleBehavior.Billboard:
-                    this.spriteTransform.LookAt(cameraAll.transform.position, transform.up);
+                    this.spriteTransform.LookAt(activeCamera.transform.position, transform.up);
                     // angleLimit keeps only yaw, so the sprite stays upright.
                     if (angleLimit) {
                         this.spriteTransform.localEulerAngles = new Vector3(0f, spriteTransform.localEulerAngles.y, 0);

@@ -21,30 +21,30 @@ public class Faceyroo : MonoBehaviour
 
     void Update()
     {
-        var cameraAll = Camera.main;
+        var activeCamera = Camera.main;
         // The angles are captured before LookAt so that axes not kept can be restored.
         var startAngle = this.targetTransform.localEulerAngles;
 
         // Needs a Camera.main. The up source is tried in order: upTransform, upContext, localUp,
         // then world up.
-        if (cameraAll.gameObject.name != "PreRenderCamera") {
+        if (activeCamera.gameObject.name != "PreRenderCamera") {
             // Actually do the face at the camera
             if (upTransform) {
                 // Up points from upTransform toward targetTransform.
                 Vector3 up = (this.targetTransform.position - this.upTransform.position).normalized;
-                targetTransform.LookAt(cameraAll.transform.position, up);
+                targetTransform.LookAt(activeCamera.transform.position, up);
             }
             
             else if (upContext != null) {
-                targetTransform.LookAt(cameraAll.transform.position, upContext.up);   
+                targetTransform.LookAt(activeCamera.transform.position, upContext.up);   
             }
 
             else if (localUp) {
-                targetTransform.LookAt(cameraAll.transform.position, this.transform.up);   
+                targetTransform.LookAt(activeCamera.transform.position, this.transform.up);   
             }  
 
             else { 
-                targetTransform.LookAt(cameraAll.transform.position);
+                targetTransform.LookAt(activeCamera.transform.position);
             }
         }
         // Set the axes to preserve...
