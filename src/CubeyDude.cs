@@ -36,25 +36,25 @@ public class CubeyDude : MonoBehaviour {
     }
 
     private void UpdateSprite() {
-        var toCamera = new Vector3();
+        var fromCamera = new Vector3();
 
         var activeCamera = Application.isPlaying ? Camera.main : Camera.current;
         if (activeCamera != null && activeCamera.gameObject.name != "PreRenderCamera") {
-            toCamera = transform.position - activeCamera.transform.position;
+            fromCamera = transform.position - activeCamera.transform.position;
 
-            // toCamera runs from camera to object, so the face pointing at the camera has the
+            // fromCamera runs from camera to object, so the face pointing at the camera has the
             // smallest dot, near -1.
-            var forwardDot = Vector3.Dot(transform.forward, toCamera.normalized);
-            var backDot = Vector3.Dot(transform.forward * -1f, toCamera.normalized);
+            var forwardDot = Vector3.Dot(transform.forward, fromCamera.normalized);
+            var backDot = Vector3.Dot(transform.forward * -1f, fromCamera.normalized);
 
-            var rightDot = Vector3.Dot(transform.right, toCamera.normalized);
-            var leftDot = Vector3.Dot(transform.right * -1f, toCamera.normalized);
+            var rightDot = Vector3.Dot(transform.right, fromCamera.normalized);
+            var leftDot = Vector3.Dot(transform.right * -1f, fromCamera.normalized);
 
             // Top and bottom are offset by sideBias.
-            var topDot = topSprite != null ? Vector3.Dot(transform.up, toCamera.normalized) + sideBias : Mathf.Infinity;
+            var topDot = topSprite != null ? Vector3.Dot(transform.up, fromCamera.normalized) + sideBias : Mathf.Infinity;
             // Adding sideBias makes top and bottom lose close calls to sides. Top at -0.95 becomes
             // -0.85 and loses to a side at -0.9. Infinity removes a missing sprite.
-            var bottomDot = bottomSprite != null ? Vector3.Dot(transform.up * -1f, toCamera.normalized) + sideBias : Mathf.Infinity;
+            var bottomDot = bottomSprite != null ? Vector3.Dot(transform.up * -1f, fromCamera.normalized) + sideBias : Mathf.Infinity;
 
             var minDot = Mathf.Min(forwardDot, backDot, rightDot, leftDot, topDot, bottomDot);
 
@@ -118,7 +118,7 @@ public class CubeyDude : MonoBehaviour {
                     }
                     // The facing direction is always camera-to-object here. The face branches
                     // above only change upbro.
-                    angle = toCamera * -1f;
+                    angle = fromCamera * -1f;
                     angle = angle.normalized;
                     this.spriteTransform.rotation = Quaternion.LookRotation(angle, upbro); 
                     break;

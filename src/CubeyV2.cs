@@ -11,16 +11,16 @@ public class CubeyV2 : MonoBehaviour {
 
     private void Update() {
         // Needs a Camera.main. Unlike CubeyDude, there is no PreRenderCamera check here.
-        var toCamera = transform.position - Camera.main.transform.position;
+        var fromCamera = transform.position - Camera.main.transform.position;
 
         // Unassigned faces get Infinity so they can never be the minimum. If all are unassigned,
         // front matches and target is null.
-        var forwardDot = front != null ? Vector3.Dot(transform.forward, toCamera.normalized) : Mathf.Infinity;
-        var backDot = back != null ? Vector3.Dot(transform.forward * -1f, toCamera.normalized) : Mathf.Infinity;
-        var rightDot = right != null ? Vector3.Dot(transform.right, toCamera.normalized) : Mathf.Infinity;
-        var leftDot = left != null ? Vector3.Dot(transform.right * -1f, toCamera.normalized) : Mathf.Infinity;
-        var topDot = up != null ? Vector3.Dot(transform.up, toCamera.normalized) : Mathf.Infinity;
-        var bottomDot = down != null ? Vector3.Dot(transform.up * -1f, toCamera.normalized) : Mathf.Infinity;
+        var forwardDot = front != null ? Vector3.Dot(transform.forward, fromCamera.normalized) : Mathf.Infinity;
+        var backDot = back != null ? Vector3.Dot(transform.forward * -1f, fromCamera.normalized) : Mathf.Infinity;
+        var rightDot = right != null ? Vector3.Dot(transform.right, fromCamera.normalized) : Mathf.Infinity;
+        var leftDot = left != null ? Vector3.Dot(transform.right * -1f, fromCamera.normalized) : Mathf.Infinity;
+        var topDot = up != null ? Vector3.Dot(transform.up, fromCamera.normalized) : Mathf.Infinity;
+        var bottomDot = down != null ? Vector3.Dot(transform.up * -1f, fromCamera.normalized) : Mathf.Infinity;
 
         var minDot = Mathf.Min(forwardDot, backDot, rightDot, leftDot, topDot, bottomDot);
 
