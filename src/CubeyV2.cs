@@ -40,9 +40,9 @@ public class CubeyV2 : MonoBehaviour {
         }
 
         // Every face except the chosen one is hidden. With a null target all faces stay hidden.
-        foreach(var allSides in new[] {this.front, this.back, this.left, this.right, this.up, this.down}) {
-            if (allSides != null && (allSides != target)) {
-                allSides.gameObject.SetActive(false);
+        foreach(var side in new[] {this.front, this.back, this.left, this.right, this.up, this.down}) {
+            if (side != null && (side != target)) {
+                side.gameObject.SetActive(false);
             }
         }
 
