@@ -99,28 +99,28 @@ public class CubeyDude : MonoBehaviour {
                     break;
 
                 case AngleBehavior.AngleSnappy:
-                    var angle = transform.forward;
+                    var facing = transform.forward;
                     var upbro = transform.up;
                     if (minDot == forwardDot) {
-                        angle = transform.forward * -1f;
+                        facing = transform.forward * -1f;
                     } else if (minDot == backDot) {
-                        angle = transform.forward;
+                        facing = transform.forward;
                     } else if (minDot == leftDot) {
-                        angle = transform.right;
+                        facing = transform.right;
                     } else if (minDot == rightDot) {
-                        angle = transform.right * -1f;
+                        facing = transform.right * -1f;
                     } else if (minDot == topDot) {
-                        angle = transform.up * -1f;
+                        facing = transform.up * -1f;
                         upbro = transform.forward;
                     } else if (minDot == bottomDot) {
-                        angle = transform.up;
+                        facing = transform.up;
                         upbro = transform.forward;
                     }
-                    // The facing direction is always camera-to-object here. The face branches
+                    // The facing direction is always object-to-camera here. The face branches
                     // above only change upbro.
-                    angle = fromCamera * -1f;
-                    angle = angle.normalized;
-                    this.spriteTransform.rotation = Quaternion.LookRotation(angle, upbro); 
+                    facing = fromCamera * -1f;
+                    facing = facing.normalized;
+                    this.spriteTransform.rotation = Quaternion.LookRotation(facing, upbro); 
                     break;
             }
 
